@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+
+namespace RestAssured.Droid
+{
+    public class LoginFragment : Fragment, ISMSReciever
+    {
+        EditText otp, mobile;
+        TextView lgonin_text, otp_message, resend_otp;
+        private BroadcastReceiver1 _receiver;
+        MainActivity mainActivity;
+        String strotp;
+        private static LoginFragment frag;
+        string from;
+
+        public static LoginFragment NewInstance(string frompage)
+        {
+            if (frag == null)
+            {
+                Bundle b = new Bundle();
+                b.PutString("from", frompage);
+                frag = new LoginFragment();
+                frag.Arguments = b;
+            }
+            return frag;
+        }
+        public static LoginFragment NewInstance()
+        {
+            if (frag == null)
+            {
+                frag = new LoginFragment();
+                frag.Arguments = null;
+            }
+            return frag;
+        }
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            mainActivity = (MainActivity)Activity;
+            if (Arguments != null)
+            {
+                from = Arguments.GetString("from");
+            }
+        }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View view = inflater.Inflate(Resource.Layout.login_layout, container, false);
+            TextView signup = (TextView)view.FindViewById(Resource.Id.signup);
+            signup.Click += delegate
+            {
+                mainActivity.goBack();
+                mainActivity.replaceFragment(SignUpFragment.NewInstance());
+            };
+            TextView home = (TextView)view.FindViewById(Resource.Id.back_button);
+            home.Click += delegate
+            {
+                movetohome();
+            };
+            login(view);
+            return view;
+        }
+
+        private void movetohome()
+        {
+            mainActivity.goBack();
+        }
+
+        private void login(View view)
+        {
+            FrameLayout login_button = (FrameLayout)view.FindViewById(Resource.Id.login_button);
+            mobile = (EditText)view.FindViewById(Resource.Id.mobile);
+            otp = (EditText)view.FindViewById(Resource.Id.otp);
+            lgonin_text = (TextView)view.FindViewById(Resource.Id.login_text);
+            otp_message = (TextView)view.FindViewById(Resource.Id.otp_message);
+            resend_otp = (TextView)view.FindViewById(Resource.Id.resend_otp);
+            resend_otp.Click +=delegate
+            {
+                resndOtp();
+            };
+            lgonin_text.Text = "GET OTP";
+            login_button.Click += async delegate
+            {
+
+                if (lgonin_text.Text == "GET OTP")
+                {
+                    if (!string.IsNullOrEmpty(mobile.Text) && !mobile.Text.StartsWith("0", StringComparison.Ordinal) && mobile.Text.Length == 10)
+                    {
+                        if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
+                        {
+                            progressBarUtil.Instance.Show();
+
+                            OTPModel result = await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
+                            if (result != null && result.otp != null)
+                            {
+                                strotp = result.otp;
+                                otp.Visibility = Android.Views.ViewStates.Visible;
+                                otp_message.Visibility = Android.Views.ViewStates.Visible;
+                                resend_otp.Visibility = Android.Views.ViewStates.Visible;
+                                lgonin_text.Text = "LOGIN";
+                            }
+                            else if (result != null && result.message != null)
+                            {
+                                Toast.MakeText(mainActivity, result.message, ToastLength.Long).Show();
+
+                            }
+                            progressBarUtil.Instance.Dismiss();
+                        }
+                        else
+                        {
+                            //case when no internet connection so just toast a message
+                            Toast.MakeText(mainActivity, "Please check Internet Connection", ToastLength.Short).Show();
+                        }
+                    }
+                    else
+                    {
+                        Toast.MakeText(mainActivity, "Please check all the fields", ToastLength.Short).Show();
+                    }
+
+                }
+                else
+                {
+                    if (!string.IsNullOrEmpty(mobile.Text) && !string.IsNullOrEmpty(otp.Text))
+                    {
+                        if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
+                        {
+                            if (!string.IsNullOrEmpty(otp.Text) && !string.IsNullOrEmpty(mobile.Text) && !mobile.Text.StartsWith("0", StringComparison.Ordinal) && mobile.Text.Length == 10)
+                            {
+                                if (otp.Text.Equals(strotp))
+                                {
+                                    progressBarUtil.Instance.Show();
+                                    List<string> otp = new List<string>();
+                                    otp.Add(mobile.Text);
+                                    otp.Add(this.otp.Text);
+                                    LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
+                                    if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
+                                    {
+                                        LoginTable table = new LoginTable();
+                                        table.Email = userInfo.email;
+                                        table.Name = userInfo.name;
+                                        table.UserId = userInfo.userid;
+                                        table.Mobile = userInfo.mobile;
+                                        MyAppUtils.MyAppUtilsInstance.UserInfo = userInfo;
+                                        await PersistanceUtils.PersistanceUtilsInstance.insertUpdateLoginData(table);
+                                        mainActivity.goBack();
+                                        mainActivity.replaceFragment(HomeFragment.NewInstance());
+                                        Toast.MakeText(mainActivity, "Login Successfull!", ToastLength.Short).Show();
+                                    }
+                                    else
+                                    {
+                                        this.otp.Visibility = Android.Views.ViewStates.Gone;
+                                        otp_message.Visibility = Android.Views.ViewStates.Gone;
+                                        resend_otp.Visibility = Android.Views.ViewStates.Gone;
+                                        lgonin_text.Text = "GET OTP";
+                                        if (userInfo != null && userInfo.message != null)
+                                        {
+                                            Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
+
+                                        }
+                                        else
+                                        {
+                                            Toast.MakeText(mainActivity, "Something went wrong please try again.", ToastLength.Short).Show();
+
+                                        }
+                                    }
+
+                                }
+                                else
+                                {
+                                    Toast.MakeText(mainActivity, "OTP is not correct", ToastLength.Short).Show();
+                                }
+                                progressBarUtil.Instance.Dismiss();
+
+                            }
+                            else
+                            {
+                                Toast.MakeText(mainActivity, "Please check all the fields", ToastLength.Short).Show();
+                                
+                            }
+                        }
+                        else
+                        {
+                            //case when no internet connection so just toast a message
+                            Toast.MakeText(mainActivity, "Please check Internet Connection", ToastLength.Short).Show();
+                        }
+                    }
+                }
+            };
+        }
+        async void resndOtp()
+        {
+            if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
+            {
+                progressBarUtil.Instance.Show();
+
+                OTPModel result = await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
+                if (result != null)
+                {
+                    strotp = result.otp;
+                }
+                progressBarUtil.Instance.Dismiss();
+            }
+            else
+            {
+                Toast.MakeText(mainActivity, "Please check Internet Connection", ToastLength.Short).Show();
+            }
+        }
+
+        public override void OnResume()
+        {
+            base.OnResume();
+            _receiver = new BroadcastReceiver1();
+            mainActivity.RegisterReceiver(_receiver, new IntentFilter("android.provider.Telephony.SMS_RECEIVED"));
+            registersms();
+        }
+
+        private void registersms()
+        {
+            Xamarin.Forms.MessagingCenter.Subscribe<LoginFragment, String>(frag, "smslogin", (sender, arg) =>
+            {
+                Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(frag, "smslogin");
+                smsOtp(arg);
+            });
+        }
+
+        public override void OnPause()
+        {
+            base.OnPause();
+            mainActivity.UnregisterReceiver(_receiver);
+            Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(frag, "smslogin");
+        }
+
+        public void smsOtp(string otps)
+        {
+            if (otps != String.Empty)
+            {
+                this.otp.Text = otps;
+                login();
+            }
+        }
+
+        async void login()
+        {
+            if (!string.IsNullOrEmpty(mobile.Text) && mobile.Text.Length == 10 && !string.IsNullOrEmpty(otp.Text))
+            {
+                if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
+                {
+                    progressBarUtil.Instance.Show();
+                    List<string> otp = new List<string>();
+                    otp.Add(mobile.Text);
+                    otp.Add(this.otp.Text);
+                    LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
+                    if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
+                    {
+                        LoginTable table = new LoginTable();
+                        table.Email = userInfo.email;
+                        table.Name = userInfo.name;
+                        table.UserId = userInfo.userid;
+                        table.Mobile = userInfo.mobile;
+                        MyAppUtils.MyAppUtilsInstance.UserInfo = userInfo;
+                        await PersistanceUtils.PersistanceUtilsInstance.insertUpdateLoginData(table);
+                        mainActivity.goBack();
+                        mainActivity.replaceFragment(HomeFragment.NewInstance());
+                        Toast.MakeText(mainActivity, "Login Successfull!", ToastLength.Short).Show();
+                    }
+                    else
+                    {
+                        this.otp.Visibility = Android.Views.ViewStates.Gone;
+                        otp_message.Visibility = Android.Views.ViewStates.Gone;
+                        resend_otp.Visibility = Android.Views.ViewStates.Gone;
+                        lgonin_text.Text = "GET OTP";
+                        if (userInfo != null && userInfo.message != null)
+                        {
+                            Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
+
+                        }
+
+                    }
+
+                    progressBarUtil.Instance.Dismiss();
+                }
+                else
+                {
+                    //case when no internet connection so just toast a message
+                    Toast.MakeText(mainActivity, "Please check all the fields", ToastLength.Long).Show();
+                }
+            }
+        }
+    }
+}
