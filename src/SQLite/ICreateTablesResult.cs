@@ -1,3 +1,4 @@
+extern alias SQLiteNet;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace SQLite
         private readonly object _lockPoint = new object ();
 
         public SQLiteConnectionWithLock (SQLiteConnectionString connectionString, SQLiteOpenFlags openFlags) :
-            base (connectionString.DatabasePath, openFlags, connectionString.StoreDateTimeAsTicks)
+            base (connectionString.DatabasePath, (SQLiteNet::SQLite.SQLiteOpenFlags)openFlags, connectionString.StoreDateTimeAsTicks)
         {
         }
 

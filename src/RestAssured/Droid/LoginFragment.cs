@@ -291,7 +291,7 @@ namespace RestAssured.Droid
                 else
                 {
                     //case when no internet connection so just toast a message
-                    Toast.MakeText(mainActivity, "Please check all the fields", ToastLength.Long).Show();
+                    Toast.MakeText(mainActivity, "Please check Internet Connection", ToastLength.Long).Show();
                 }
             }
         }

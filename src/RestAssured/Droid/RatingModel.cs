@@ -1,0 +1,7 @@
+namespace RestAssured.Droid
+{
+    public class RatingModel
+    {
+        public string message { get; set; }
+    }
+}

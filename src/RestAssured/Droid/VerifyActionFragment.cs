@@ -1,0 +1,8 @@
+using Android.App;
+
+namespace RestAssured.Droid
+{
+    public class VerifyActionFragment : Fragment
+    {
+    }
+}
