@@ -40,7 +40,7 @@ public static class Backend
             otps[mobile] = otp;
             Sms.Add("Your OTP is " + otp);
             Console.WriteLine($"SMS to {mobile}: Your OTP is {otp}");
-            return Results.Json(new { otp });
+            return Results.Json(new { });
         });
         api.MapPost("login", ([FromForm] string mobile, [FromForm] string otp) =>
         {

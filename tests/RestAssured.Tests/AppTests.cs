@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Android.OS;
 using Android.Widget;
 using Microsoft.AspNetCore.Builder;
 using RestAssured.Droid;
@@ -112,9 +114,10 @@ namespace RestAssured.Tests
             Assert.Equal("Please check Internet Connection", Toast.Shown.Last());
             host.Do("network on");
             host.Do("tap GET OTP");
+            Assert.Null(NetworkUtils.NetworkUtilInstance.getOTPData(Mobile).Result.otp);
             host.Do("type otp 0000");
-            Assert.Contains("login_text: LOGIN", host.Do("tap LOGIN"));
-            Assert.Equal("OTP is not correct", Toast.Shown.Last());
+            Assert.Contains("login_text: GET OTP", host.Do("tap LOGIN"));
+            Assert.Equal("The OTP is not correct.", Toast.Shown.Last());
         }
 
         [Fact]
@@ -137,6 +140,13 @@ namespace RestAssured.Tests
             host.Do("network on");
             host.Do("tap back_button");
             AskOtp(Mobile);
+            Assert.Contains("Running Shoes", host.Do("sms " + Backend.Sms.Last()));
+
+            // A login screen that the system recreates, with no NewInstance call.
+            typeof(LoginFragment).GetField("frag", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Looper.MainLooper.Run(() => host.Activity.replaceFragment(new LoginFragment()));
+            host.Do("type mobile " + Mobile);
+            Assert.Contains("login_text: LOGIN", host.Do("tap GET OTP"));
             Assert.Contains("Running Shoes", host.Do("sms " + Backend.Sms.Last()));
         }
 

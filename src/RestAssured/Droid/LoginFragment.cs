@@ -24,13 +24,10 @@ namespace RestAssured.Droid
 
         public static LoginFragment NewInstance(string frompage)
         {
-            if (frag == null)
-            {
-                Bundle b = new Bundle();
-                b.PutString("from", frompage);
-                frag = new LoginFragment();
-                frag.Arguments = b;
-            }
+            Bundle b = new Bundle();
+            b.PutString("from", frompage);
+            frag = new LoginFragment();
+            frag.Arguments = b;
             return frag;
         }
         public static LoginFragment NewInstance()
@@ -100,7 +97,7 @@ namespace RestAssured.Droid
                             progressBarUtil.Instance.Show();
 
                             OTPModel result = await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
-                            if (result != null && result.otp != null)
+                            if (result != null && result.message == null)
                             {
                                 strotp = result.otp;
                                 otp.Visibility = Android.Views.ViewStates.Visible;
@@ -135,48 +132,40 @@ namespace RestAssured.Droid
                         {
                             if (!string.IsNullOrEmpty(otp.Text) && !string.IsNullOrEmpty(mobile.Text) && !mobile.Text.StartsWith("0", StringComparison.Ordinal) && mobile.Text.Length == 10)
                             {
-                                if (otp.Text.Equals(strotp))
+                                progressBarUtil.Instance.Show();
+                                List<string> otp = new List<string>();
+                                otp.Add(mobile.Text);
+                                otp.Add(this.otp.Text);
+                                LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
+                                if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
                                 {
-                                    progressBarUtil.Instance.Show();
-                                    List<string> otp = new List<string>();
-                                    otp.Add(mobile.Text);
-                                    otp.Add(this.otp.Text);
-                                    LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
-                                    if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
-                                    {
-                                        LoginTable table = new LoginTable();
-                                        table.Email = userInfo.email;
-                                        table.Name = userInfo.name;
-                                        table.UserId = userInfo.userid;
-                                        table.Mobile = userInfo.mobile;
-                                        MyAppUtils.MyAppUtilsInstance.UserInfo = userInfo;
-                                        await PersistanceUtils.PersistanceUtilsInstance.insertUpdateLoginData(table);
-                                        mainActivity.goBack();
-                                        mainActivity.replaceFragment(HomeFragment.NewInstance());
-                                        Toast.MakeText(mainActivity, "Login Successfull!", ToastLength.Short).Show();
-                                    }
-                                    else
-                                    {
-                                        this.otp.Visibility = Android.Views.ViewStates.Gone;
-                                        otp_message.Visibility = Android.Views.ViewStates.Gone;
-                                        resend_otp.Visibility = Android.Views.ViewStates.Gone;
-                                        lgonin_text.Text = "GET OTP";
-                                        if (userInfo != null && userInfo.message != null)
-                                        {
-                                            Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
-
-                                        }
-                                        else
-                                        {
-                                            Toast.MakeText(mainActivity, "Something went wrong please try again.", ToastLength.Short).Show();
-
-                                        }
-                                    }
-
+                                    LoginTable table = new LoginTable();
+                                    table.Email = userInfo.email;
+                                    table.Name = userInfo.name;
+                                    table.UserId = userInfo.userid;
+                                    table.Mobile = userInfo.mobile;
+                                    MyAppUtils.MyAppUtilsInstance.UserInfo = userInfo;
+                                    await PersistanceUtils.PersistanceUtilsInstance.insertUpdateLoginData(table);
+                                    mainActivity.goBack();
+                                    mainActivity.replaceFragment(HomeFragment.NewInstance());
+                                    Toast.MakeText(mainActivity, "Login Successfull!", ToastLength.Short).Show();
                                 }
                                 else
                                 {
-                                    Toast.MakeText(mainActivity, "OTP is not correct", ToastLength.Short).Show();
+                                    this.otp.Visibility = Android.Views.ViewStates.Gone;
+                                    otp_message.Visibility = Android.Views.ViewStates.Gone;
+                                    resend_otp.Visibility = Android.Views.ViewStates.Gone;
+                                    lgonin_text.Text = "GET OTP";
+                                    if (userInfo != null && userInfo.message != null)
+                                    {
+                                        Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
+
+                                    }
+                                    else
+                                    {
+                                        Toast.MakeText(mainActivity, "Something went wrong please try again.", ToastLength.Short).Show();
+
+                                    }
                                 }
                                 progressBarUtil.Instance.Dismiss();
 
@@ -225,9 +214,9 @@ namespace RestAssured.Droid
 
         private void registersms()
         {
-            Xamarin.Forms.MessagingCenter.Subscribe<LoginFragment, String>(frag, "smslogin", (sender, arg) =>
+            Xamarin.Forms.MessagingCenter.Subscribe<LoginFragment, String>(this, "smslogin", (sender, arg) =>
             {
-                Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(frag, "smslogin");
+                Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(this, "smslogin");
                 smsOtp(arg);
             });
         }
@@ -236,7 +225,7 @@ namespace RestAssured.Droid
         {
             base.OnPause();
             mainActivity.UnregisterReceiver(_receiver);
-            Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(frag, "smslogin");
+            Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(this, "smslogin");
         }
 
         public void smsOtp(string otps)

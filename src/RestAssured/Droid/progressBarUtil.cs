@@ -35,7 +35,8 @@ namespace RestAssured.Droid
 
         public void DestroyLoader()
         {
-            // Only drops the reference. A dialog still showing is not dismissed here.
+            // Dismisses a dialog still showing, then drops the reference.
+            Dismiss();
             progress = null;
         }
 
