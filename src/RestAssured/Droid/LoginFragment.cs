@@ -18,7 +18,6 @@ namespace RestAssured.Droid
         TextView lgonin_text, otp_message, resend_otp;
         private BroadcastReceiver1 _receiver;
         MainActivity mainActivity;
-        String strotp;
         private static LoginFragment frag;
         string from;
 
@@ -99,7 +98,6 @@ namespace RestAssured.Droid
                             OTPModel result = await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
                             if (result != null && result.message == null)
                             {
-                                strotp = result.otp;
                                 otp.Visibility = Android.Views.ViewStates.Visible;
                                 otp_message.Visibility = Android.Views.ViewStates.Visible;
                                 resend_otp.Visibility = Android.Views.ViewStates.Visible;
@@ -191,11 +189,7 @@ namespace RestAssured.Droid
             {
                 progressBarUtil.Instance.Show();
 
-                OTPModel result = await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
-                if (result != null)
-                {
-                    strotp = result.otp;
-                }
+                await NetworkUtils.NetworkUtilInstance.getOTPData(mobile.Text);
                 progressBarUtil.Instance.Dismiss();
             }
             else
