@@ -15,7 +15,7 @@ namespace RestAssured.Droid
     public class LoginFragment : Fragment, ISMSReciever
     {
         EditText otp, mobile;
-        TextView lgonin_text, otp_message, resend_otp;
+        TextView login_text, otp_message, resend_otp;
         private BroadcastReceiver1 _receiver;
         MainActivity mainActivity;
         private static LoginFragment frag;
@@ -76,18 +76,18 @@ namespace RestAssured.Droid
             FrameLayout login_button = (FrameLayout)view.FindViewById(Resource.Id.login_button);
             mobile = (EditText)view.FindViewById(Resource.Id.mobile);
             otp = (EditText)view.FindViewById(Resource.Id.otp);
-            lgonin_text = (TextView)view.FindViewById(Resource.Id.login_text);
+            login_text = (TextView)view.FindViewById(Resource.Id.login_text);
             otp_message = (TextView)view.FindViewById(Resource.Id.otp_message);
             resend_otp = (TextView)view.FindViewById(Resource.Id.resend_otp);
             resend_otp.Click +=delegate
             {
-                resndOtp();
+                resendOtp();
             };
-            lgonin_text.Text = "GET OTP";
+            login_text.Text = "GET OTP";
             login_button.Click += async delegate
             {
 
-                if (lgonin_text.Text == "GET OTP")
+                if (login_text.Text == "GET OTP")
                 {
                     if (!string.IsNullOrEmpty(mobile.Text) && !mobile.Text.StartsWith("0", StringComparison.Ordinal) && mobile.Text.Length == 10)
                     {
@@ -101,7 +101,7 @@ namespace RestAssured.Droid
                                 otp.Visibility = Android.Views.ViewStates.Visible;
                                 otp_message.Visibility = Android.Views.ViewStates.Visible;
                                 resend_otp.Visibility = Android.Views.ViewStates.Visible;
-                                lgonin_text.Text = "LOGIN";
+                                login_text.Text = "LOGIN";
                             }
                             else if (result != null && result.message != null)
                             {
@@ -131,10 +131,10 @@ namespace RestAssured.Droid
                             if (!string.IsNullOrEmpty(otp.Text) && !string.IsNullOrEmpty(mobile.Text) && !mobile.Text.StartsWith("0", StringComparison.Ordinal) && mobile.Text.Length == 10)
                             {
                                 progressBarUtil.Instance.Show();
-                                List<string> otp = new List<string>();
-                                otp.Add(mobile.Text);
-                                otp.Add(this.otp.Text);
-                                LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
+                                List<string> credentials = new List<string>();
+                                credentials.Add(mobile.Text);
+                                credentials.Add(this.otp.Text);
+                                LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(credentials);
                                 if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
                                 {
                                     LoginTable table = new LoginTable();
@@ -153,7 +153,7 @@ namespace RestAssured.Droid
                                     this.otp.Visibility = Android.Views.ViewStates.Gone;
                                     otp_message.Visibility = Android.Views.ViewStates.Gone;
                                     resend_otp.Visibility = Android.Views.ViewStates.Gone;
-                                    lgonin_text.Text = "GET OTP";
+                                    login_text.Text = "GET OTP";
                                     if (userInfo != null && userInfo.message != null)
                                     {
                                         Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
@@ -183,7 +183,7 @@ namespace RestAssured.Droid
                 }
             };
         }
-        async void resndOtp()
+        async void resendOtp()
         {
             if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
             {
@@ -222,11 +222,11 @@ namespace RestAssured.Droid
             Xamarin.Forms.MessagingCenter.Unsubscribe<LoginFragment, String>(this, "smslogin");
         }
 
-        public void smsOtp(string otps)
+        public void smsOtp(string otp)
         {
-            if (otps != String.Empty)
+            if (otp != String.Empty)
             {
-                this.otp.Text = otps;
+                this.otp.Text = otp;
                 login();
             }
         }
@@ -238,10 +238,10 @@ namespace RestAssured.Droid
                 if (MyAppUtils.MyAppUtilsInstance.NetworkAvailable)
                 {
                     progressBarUtil.Instance.Show();
-                    List<string> otp = new List<string>();
-                    otp.Add(mobile.Text);
-                    otp.Add(this.otp.Text);
-                    LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(otp);
+                    List<string> credentials = new List<string>();
+                    credentials.Add(mobile.Text);
+                    credentials.Add(this.otp.Text);
+                    LoginModel userInfo = await NetworkUtils.NetworkUtilInstance.getLoginData(credentials);
                     if (userInfo != null && !string.IsNullOrEmpty(userInfo.userid))
                     {
                         LoginTable table = new LoginTable();
@@ -260,7 +260,7 @@ namespace RestAssured.Droid
                         this.otp.Visibility = Android.Views.ViewStates.Gone;
                         otp_message.Visibility = Android.Views.ViewStates.Gone;
                         resend_otp.Visibility = Android.Views.ViewStates.Gone;
-                        lgonin_text.Text = "GET OTP";
+                        login_text.Text = "GET OTP";
                         if (userInfo != null && userInfo.message != null)
                         {
                             Toast.MakeText(mainActivity, userInfo.message, ToastLength.Short).Show();
