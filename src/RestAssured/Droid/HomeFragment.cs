@@ -78,7 +78,7 @@ namespace RestAssured.Droid
                 int position = i;
                 TextView t_name = new TextView(mainActivity);
                 t_name.TextSize = 15;
-                t_name.SetTextColor((ColorStateList.ValueOf(Color.Black)));
+                t_name.SetTextColor(ColorStateList.ValueOf(Color.Black));
                 t_name.Text = details[i].ProductName;
                 t_name.Click += delegate { mainActivity.replaceFragment(MyPerchaseDetailFragment.NewInstance(position)); };
                 purchase_list.AddView(t_name);

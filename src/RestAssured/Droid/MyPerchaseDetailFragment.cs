@@ -121,8 +121,7 @@ namespace RestAssured.Droid
         {
             var bundle = new Bundle();
             bundle.PutInt("position", position);
-            var productfragment = new MyPerchaseDetailFragment { Arguments = bundle };
-            return productfragment;
+            return new MyPerchaseDetailFragment { Arguments = bundle };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -163,9 +162,9 @@ namespace RestAssured.Droid
                 TextView t_value = new TextView(mainActivity);
                 TableRow tableRow = new TableRow(mainActivity);
                 t_title.TextSize = 15;
-                t_title.SetTextColor((ColorStateList.ValueOf(Color.Black)));
+                t_title.SetTextColor(ColorStateList.ValueOf(Color.Black));
                 t_title.Alpha = .54f;
-                t_value.SetTextColor((ColorStateList.ValueOf(Color.Black)));
+                t_value.SetTextColor(ColorStateList.ValueOf(Color.Black));
                 t_value.SetPadding(20, 0, 0, 0);
                 t_value.TextSize = 15;
                 t_value.Text = value[i];
@@ -194,12 +193,12 @@ namespace RestAssured.Droid
                         progressBarUtil.Instance.Show();
                         // Values are sent in this order: user id, product id, star count, review
                         // text.
-                        var dropsResp = new List<string>();
-                        dropsResp.Add(MyAppUtils.MyAppUtilsInstance.UserInfo.userid);
-                        dropsResp.Add(details.ProductID);
-                        dropsResp.Add(rate_bar.Progress.ToString());
-                        dropsResp.Add(write_review.Text);
-                        ratingmodel = await NetworkUtils.NetworkUtilInstance.RatingCall(dropsResp);
+                        var ratingValues = new List<string>();
+                        ratingValues.Add(MyAppUtils.MyAppUtilsInstance.UserInfo.userid);
+                        ratingValues.Add(details.ProductID);
+                        ratingValues.Add(rate_bar.Progress.ToString());
+                        ratingValues.Add(write_review.Text);
+                        ratingmodel = await NetworkUtils.NetworkUtilInstance.RatingCall(ratingValues);
 
                         if (ratingmodel !=null && ratingmodel.message == null )
                         {
